@@ -35,8 +35,26 @@ public static class Game
         ResetStatics(typeof(MainMenu).Assembly);
         ResetStatics(typeof(InAppsController).Assembly);
         InAppsController.Instance.SetProducts(Products);
+        string[] layers = { "character", "enemy", "bullet", "zombiebullet", "bonus", "bounds" };
+        for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
+        // The project's collision matrix: zombies pass one another and the screen's side walls;
+        // their bullets pass zombies and bonuses.
+        Ignore("enemy", "enemy");
+        Ignore("enemy", "bounds");
+        Ignore("zombiebullet", "enemy");
+        Ignore("zombiebullet", "bonus");
         Engine.RegisterScene("MenuScene", MenuScene.Build);
+        for (int level = 1; level <= LevelScene.ArenaLevel; level++)
+        {
+            int number = level;
+            Engine.RegisterScene("Level_" + level, () => LevelScene.Build(number));
+        }
         Engine.LoadScene(0);
+    }
+
+    static void Ignore(string layer1, string layer2)
+    {
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer(layer1), LayerMask.NameToLayer(layer2), true);
     }
 
     static void ResetStatics(Assembly assembly)

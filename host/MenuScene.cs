@@ -69,7 +69,9 @@ public static class MenuScene
 
         string[] names = { "Play", "Settings", "Scores", "RemoveAds", "RateUs" };
         string[] handlers = { "OnPlayGame", "OnSettings", "OnScores", "OnRemoveAd", "OnRateUs" };
-        menu.mainMenuButtons = names.Select((n, i) => (RectTransform)MenuButton(n, t, menu, handlers[i], null, 0f, -250f).transform).ToArray();
+        // MainMenu spreads these from the canvas's left edge.
+        Transform row = Ui("MainButtons", t, -Screen.width / 2f, -250f, 0f, 0f).transform;
+        menu.mainMenuButtons = names.Select((n, i) => (RectTransform)MenuButton(n, row, menu, handlers[i]).transform).ToArray();
 
         menu.playSubButtons = new[]
         {

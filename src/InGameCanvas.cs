@@ -130,8 +130,8 @@ public class InGameCanvas : MonoBehaviour {
 	}
 
 	private void EnableJoysticksAfterTime() {
-		ShootJoystick.GetComponentInChildren<Joystick>().enabled = true;
-		MoveJoystick.GetComponentInChildren<Joystick>().enabled = true;
+		ShootJoystick.GetComponentInChildren<Joystick>(true).enabled = true;
+		MoveJoystick.GetComponentInChildren<Joystick>(true).enabled = true;
 	}
 
 	private void AvailableAdAfterTime() {

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
+#pragma warning disable SYSLIB0050 // the serialization flags on fields and types, as the engine reads them
+
 namespace UnityEngine
 {
     internal static class Cloner

@@ -108,6 +108,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
+        public bool playOnAwake;
         bool playing, paused;
         float startedAt, pausedAt, oneShotEnd;
 
@@ -121,6 +122,8 @@ namespace UnityEngine
                 return Now < oneShotEnd || playing && (loop || clip != null && Now - startedAt < clip.length);
             }
         }
+
+        void OnEnable() { if (playOnAwake) Play(); }
 
         public void Play() { playing = true; paused = false; startedAt = Now; }
         public void Stop() { playing = false; paused = false; oneShotEnd = 0f; }

@@ -7,21 +7,27 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test gets its own GAME_DATA_DIR and a fresh engine; it fails on any script exception.</summary>
+/// <summary>Each test gets its own GAME_DATA_DIR, a fresh engine, seeded randomness and the
+/// program's printed output; it fails on any script exception.</summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter Output = new StringWriter();
+    readonly TextWriter console = Console.Out;
 
     protected GameTest()
     {
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_JOKES_URL", "http://127.0.0.1:9/jokes.xml");
+        Console.SetOut(Output);
         Engine.Reset();
+        UnityEngine.Random.InitState(7);
     }
 
     public void Dispose()
     {
+        Console.SetOut(console);
         Assert.Empty(Engine.Errors);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
         Directory.Delete(DataDir, true);
@@ -32,10 +38,22 @@ public abstract class GameTest : IDisposable
         foreach (string line in lines) Commands.Run(line);
     }
 
+    /// <summary>A start after the first: intro seen, hero chosen, tutorial done.</summary>
+    protected static void StartReturning(bool tutorialDone = true)
+    {
+        PlayerPrefs.SetInt(Constants.MenuSettings.FIRST_TIME_START_PREF, 1);
+        PlayerPrefs.SetInt(Constants.InGameSettings.INTRO_MOVIE_PLAYED, 1);
+        PlayerPrefs.SetInt(Constants.InGameSettings.TUTORIAL_DONE, tutorialDone ? 1 : 0);
+        Game.Start();
+        Run("wait 1");
+    }
+
     protected static GameObject Active(string name)
     {
         return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
     }
 
     protected static T Active<T>(string name) where T : Component { return Active(name)?.GetComponent<T>(); }
+
+    protected static int Count(string name) { return Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 }
