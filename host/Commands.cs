@@ -1,5 +1,6 @@
 // The host's commands, one a line: click, slide, stick, tap, key, wait, show and quit. Every
-// command but wait and show runs one frame after its input, as the input belongs to a frame.
+// command but wait and show runs one frame with its input; the event system hands pointer input
+// to the objects during that frame.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -28,13 +29,13 @@ public static class Commands
                 Console.Write(Show(words.Length > 1 ? rest : null));
                 return true;
             case "click":
-                Click(rest);
+                EventSystem.current.QueueInput(() => Click(rest));
                 break;
             case "slide":
-                Slide(string.Join(" ", words.Skip(1).Take(words.Length - 2)), Number(words.Last()));
+                EventSystem.current.QueueInput(() => Slide(string.Join(" ", words.Skip(1).Take(words.Length - 2)), Number(words.Last())));
                 break;
             case "stick":
-                Stick(words[1], words[2] == "off" ? (Vector2?)null : new Vector2(Number(words[2]), Number(words[3])));
+                EventSystem.current.QueueInput(() => Stick(words[1], words[2] == "off" ? (Vector2?)null : new Vector2(Number(words[2]), Number(words[3]))));
                 break;
             case "tap":
                 Input.AddTouch(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f));

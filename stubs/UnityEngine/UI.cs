@@ -155,12 +155,22 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler { void OnDrag(PointerEventData eventData); }
     public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
 
-    public class EventSystem : Behaviour
+    public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; set; }
         public GameObject currentSelectedGameObject { get; private set; }
+        readonly Queue<Action> input = new Queue<Action>();
 
         void OnEnable() { current = this; }
+
+        /// <summary>The host's pointer input: it reaches the objects during the next frame's updates,
+        /// after newly shown objects have started.</summary>
+        public void QueueInput(Action pointerEvent) { input.Enqueue(pointerEvent); }
+
+        void Update()
+        {
+            while (input.Count > 0) input.Dequeue()();
+        }
 
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 
