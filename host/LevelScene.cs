@@ -39,6 +39,8 @@ public static class LevelScene
         director.bonusObjectManager.BonusTimer = 10f;
         director.bonusObjectManager.PrefabObjects = Bonuses();
 
+        if (boss) BossArena(director);
+
         GameObject shopPrefab = Engine.MakePrefab(ShopCanvas.Build());
         GameObject loadingPrefab = Loading();
         InGameCanvas hud = Hud(director, shopPrefab, loadingPrefab);
@@ -56,7 +58,26 @@ public static class LevelScene
         enemies.PrefabObjects = Enemies();
         enemies.TotalEnemyCount = 10 + (level - 1) % 10 / 2;
         enemies.TotalLevelTime = enemies.TotalEnemyCount * 2f * Constants.InGameSettings.ENEMY_GENERATE_TIME;
-        enemies.EnemiesRandomerArray = new[] { 0 };
+        int world = (level - 1) / 10;
+        enemies.EnemiesRandomerArray = world == 0 ? new[] { 0, 0, 0, 1 } : world == 1 ? new[] { 0, 0, 1, 2 } : new[] { 0, 1, 2, 3 };
+    }
+
+    /// <summary>The boss's shield, which absorbs the hero's bullets, and a thrower of grenades; the
+    /// boss itself is not among the game's classes.</summary>
+    static void BossArena(GameDirector director)
+    {
+        GameObject shield = Sprite("BossShield", null, 6f, -1.5f);
+        shield.tag = Constants.ObjectTags.BOSS_SHIELD_TAG;
+        Box(shield, 0.5f, 3f, true);
+        Audio(shield, "shield_hit");
+        shield.Add<BossShield>();
+
+        GameObject grenade = ZombieBullet<BossGrenade>("BossGrenade", 6f, 20f, 0.5f);
+        Troll thrower = Flyer<Troll>("GrenadeThrower", Engine.MakePrefab(grenade), 3.5f);
+        thrower.transform.position = new Vector3(7.5f, 3.5f, 0f);
+        thrower.endPosition = new Vector2(-Constants.InGameSettings.BULLET_OUT_OF_BOUND_DELTA, 3.5f);
+        thrower.GameDirector = director;
+        thrower.EnemyManagerInst = director.enemyManager;
     }
 
     static void BuildWorld(int level, bool boss)

@@ -8,7 +8,7 @@ using static Build;
 public static class ShopCanvas
 {
     /// <summary>Weapon names in Weapon.WeaponType order; each paid one is its product's alias.</summary>
-    public static readonly string[] WeaponNames = { "Pistols", "Shotgun", "Akm", "FlameThrower", "RocketLauncher", "Laser", "Chainsaw" };
+    public static readonly string[] WeaponNames = { "DualPistols", "Shotgun", "Akm", "FlameThrower", "RocketLauncher", "Laser", "Chainsaw" };
     public const int FaceCount = 6;
 
     /// <summary>An active object with its Canvas disabled, so ShopMenu.OnEnable sets up the store

@@ -166,13 +166,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The first collider, trigger or not, on the ray; one that holds the origin is hit at
-        /// distance 0.</summary>
+        /// <summary>The first collider, trigger or not, on the ray, leaving out the Ignore Raycast layer;
+        /// one that holds the origin is hit at distance 0.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
         {
             RaycastHit2D best = new RaycastHit2D { distance = float.PositiveInfinity };
             Vector2 d = direction.normalized;
-            foreach (Collider2D c in ActiveColliders())
+            foreach (Collider2D c in ActiveColliders().Where(c => c.gameObject.layer != 2))
             {
                 c.Bounds(out Vector2 min, out Vector2 max);
                 float enter = 0f, exit = distance;

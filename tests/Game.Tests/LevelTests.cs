@@ -9,31 +9,6 @@ using Object = UnityEngine.Object;
 
 public class LevelTests : GameTest
 {
-    /// <summary>Enters a story level from the world selector, as the player does.</summary>
-    protected static void StartLevel(int level, bool tutorialDone = true)
-    {
-        PlayerPrefs.SetInt(Constants.MenuSettings.LEVEL_UNLOCKED_PREF + (level - 1), 1);
-        PlayerPrefs.SetInt("LastPlayedLevel", level - 1);
-        StartReturning(tutorialDone);
-        Run("click Play", "click StoryMode", "click Level" + ((level - 1) % 10 + 1), "wait 0.1");
-        Assert.Equal(level, Application.loadedLevel);
-    }
-
-    protected static MainCharacter Hero { get { return Object.FindObjectsOfType<MainCharacter>().Single(); } }
-    protected static InGameCanvas Hud { get { return Active<InGameCanvas>("InGameCanvas"); } }
-    protected static Enemy[] Zombies { get { return Object.FindObjectsOfType<Enemy>(); } }
-
-    /// <summary>Aims the shoot stick at the nearest living zombie every quarter second.</summary>
-    protected static void Fight(float seconds, int untilKills = int.MaxValue)
-    {
-        for (float t = 0f; t < seconds && GlobalStats.LevelKillsCounter < untilKills; t += 0.25f)
-        {
-            Enemy target = Zombies.Where(z => !z.Killed).OrderBy(z => Mathf.Abs(z.transform.position.x - Hero.transform.position.x)).FirstOrDefault();
-            Run(target == null ? "stick shoot off" : "stick shoot " + (target.transform.position.x < Hero.transform.position.x ? "-1" : "1") + " 0", "wait 0.25");
-        }
-        Run("stick shoot off");
-    }
-
     [Fact]
     public void LevelStartsWithTheSavedHeroWeaponAndFace()
     {
@@ -118,14 +93,6 @@ public class LevelTests : GameTest
         Run("wait 17");
         Assert.True(first == null);
         Assert.Equal(0, GlobalStats.LevelKillsCounter);
-    }
-
-    /// <summary>Puts the oldest zombie on the hero, as if it had walked up to him.</summary>
-    protected static Enemy Touch()
-    {
-        Enemy zombie = Zombies.First();
-        zombie.transform.position = new Vector3(Hero.transform.position.x, zombie.transform.position.y, 0f);
-        return zombie;
     }
 
     [Fact]
@@ -299,7 +266,7 @@ public class LevelTests : GameTest
     {
         StartLevel(10);
         Run("wait 10");
-        Assert.Empty(Zombies);
+        Assert.Equal(0, Active<EnemyManager>("GameDirector").GetTotalEnemiesCounter());
         Active<GameDirector>("GameDirector").GameWon(false);
         Run("wait 0.1", "click LoadNextLevel", "wait 0.1");
         Assert.Equal(11, Application.loadedLevel);

@@ -153,7 +153,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt(Constants.InGameSettings.DEFAULT_WEAPON_PREF));
         Run("click NextWeapon", "click SelectWeapon");
         Assert.Equal(0, PlayerPrefs.GetInt(Constants.InGameSettings.DEFAULT_WEAPON_PREF));
-        Run("click PrevWeapon", "click Pistols");
+        Run("click PrevWeapon", "click DualPistols");
         Assert.Equal(0, PlayerPrefs.GetInt(Constants.InGameSettings.DEFAULT_WEAPON_PREF));
 
         Run("click FacesTab");
@@ -191,7 +191,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt(Constants.MenuSettings.WEAPON_UNLOCKED_IN_STORE + 5));
         Assert.Equal(5, PlayerPrefs.GetInt(Constants.InGameSettings.DEFAULT_WEAPON_PREF));
         Assert.False(Active("Laser").transform.Find("Price").gameObject.activeSelf);
-        Run("click Pistols", "click Laser");
+        Run("click DualPistols", "click Laser");
         Assert.Equal(5, PlayerPrefs.GetInt(Constants.InGameSettings.DEFAULT_WEAPON_PREF));
     }
 
