@@ -1,5 +1,5 @@
-// MenuScene, build index 0: the objects and fields that MainMenu, ShopMenu, SpritesAnimator and the
-// store items read, each button wired to the handler its name says.
+// MenuScene, build index 0: the objects and fields that MainMenu, ShopMenu, ServerActions,
+// SpritesAnimator and the store items read, each button wired to the handler its name says.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -27,6 +27,7 @@ public static class MenuScene
         menu.backgroundMusic = music;
         menu.EventSystemObject = Obj("EventSystem");
         menu.EventSystemObject.Add<EventSystem>();
+        Obj("ServerActions").Add<ServerActions>();
 
         BuildMainMenu(menu);
         BuildHeroSelect(menu);
