@@ -98,8 +98,6 @@ namespace UnityEngine
             File.WriteAllLines(FilePath, values.Select(kv => kv.Key + "\t" + kv.Value));
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;

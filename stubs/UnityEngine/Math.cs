@@ -163,7 +163,7 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 
         /// <summary>A float from min to max, both included; the bounds may come in either order.</summary>
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (float)(generator.Next() / (double)(int.MaxValue - 1)) * (max - min); }
     }
 
     public struct Plane

@@ -50,17 +50,11 @@ namespace UnityEngine
         /// the copy point at the copies.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = Cloner.Clone(original as GameObject ?? ((Component)original).gameObject);
+            GameObject copy = Cloner.Clone((GameObject)original);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.Activate(copy);
-            return original is Component c ? copy.GetComponent(c.GetType()) : copy;
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            Transform t = (original as GameObject ?? ((Component)original).gameObject).transform;
-            return Instantiate(original, t.position, t.rotation);
+            return copy;
         }
     }
 
@@ -72,8 +66,6 @@ namespace UnityEngine
         internal bool inScene = true;
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -131,7 +123,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
@@ -140,11 +131,6 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             return Engine.live.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.live.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
         }
 
         /// <summary>Calls the named method on every script of this object that has it.</summary>
@@ -167,7 +153,6 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -213,8 +198,6 @@ namespace UnityEngine
                 Engine.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

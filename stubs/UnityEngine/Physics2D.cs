@@ -66,7 +66,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public float distance { get; internal set; }
-        public Vector2 point { get; internal set; }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -177,7 +176,7 @@ namespace UnityEngine
                 c.Bounds(out Vector2 min, out Vector2 max);
                 float enter = 0f, exit = distance;
                 if (!Slab(origin.x, d.x, min.x, max.x, ref enter, ref exit) || !Slab(origin.y, d.y, min.y, max.y, ref enter, ref exit)) continue;
-                if (enter < best.distance) best = new RaycastHit2D { collider = c, distance = enter, point = origin + d * enter };
+                if (enter < best.distance) best = new RaycastHit2D { collider = c, distance = enter };
             }
             return best.collider == null ? new RaycastHit2D() : best;
         }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>A call set up in the scene: a method of a target object, with an optional fixed
@@ -49,15 +48,7 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
-        [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-
-        public void Invoke()
-        {
-            InvokePersistent();
-            foreach (UnityAction a in listeners.ToList()) a();
-        }
+        public void Invoke() { InvokePersistent(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -191,8 +182,8 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag }
 
-    /// <summary>Sends the pointer events that reach its object to the entries listening for them.</summary>
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
+    /// <summary>The entries listening for pointer events on its object.</summary>
+    public class EventTrigger : MonoBehaviour
     {
         public class TriggerEvent : UnityEvent<BaseEventData> { }
 
@@ -203,15 +194,6 @@ namespace UnityEngine.EventSystems
         }
 
         public List<Entry> triggers = new List<Entry>();
-
-        void Send(EventTriggerType type, BaseEventData data)
-        {
-            foreach (Entry e in triggers.Where(e => e.eventID == type).ToList()) e.callback.Invoke(data);
-        }
-
-        public void OnPointerDown(PointerEventData eventData) { Send(EventTriggerType.PointerDown, eventData); }
-        public void OnPointerUp(PointerEventData eventData) { Send(EventTriggerType.PointerUp, eventData); }
-        public void OnDrag(PointerEventData eventData) { Send(EventTriggerType.Drag, eventData); }
     }
 }
 

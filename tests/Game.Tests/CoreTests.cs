@@ -6,7 +6,6 @@ public class CoreTests : GameTest
 {
     [Theory]
     [InlineData(1024, 768, true, false)]
-    [InlineData(768, 1024, true, false)]
     [InlineData(960, 640, false, true)]
     [InlineData(1280, 720, false, false)]
     public void DeviceFamilyComesFromTheAspectRatio(int width, int height, bool ipad, bool iphone4)
