@@ -121,7 +121,7 @@ namespace UnityEngine
                     foreach (Collider2D solid in ground.Where(g => !Ignored(own, g) && own.Overlaps(g)))
                         PushOut(body, own, solid);
             }
-            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
@@ -131,7 +131,7 @@ namespace UnityEngine
                     now.Add((a, b));
                 }
             HashSet<(Collider2D, Collider2D)> before = touching;
-            touching = now;
+            touching = new HashSet<(Collider2D, Collider2D)>(now);
             foreach ((Collider2D a, Collider2D b) in now)
             {
                 string message = before.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";

@@ -64,9 +64,12 @@ public class LevelTests : GameTest
         Run("wait 8");
         Assert.Contains(Zombies, z => z.transform.position.x > 0f);
         Assert.Contains(Zombies, z => z.transform.position.x < 0f);
-        Fight(6f);
-        Assert.True(GlobalStats.LevelKillsCounter >= 2);
-        Assert.All(Zombies, z => Assert.True(z.Health > 0f || z.Killed));
+        Fight(6f, 1);
+        Assert.Equal(1, GlobalStats.LevelKillsCounter);
+        Enemy dead = Zombies.Single(z => z.Killed);
+        Assert.False(dead.MustDestroy);
+        Run("wait 0.6");
+        Assert.True(dead == null);
     }
 
     [Fact]
