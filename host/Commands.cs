@@ -59,7 +59,8 @@ public static class Commands
         return Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name && Shown(go.transform));
     }
 
-    static bool Shown(Transform t)
+    /// <summary>Whether no disabled canvas above hides the object.</summary>
+    public static bool Shown(Transform t)
     {
         for (; t != null; t = t.parent)
             if (t.GetComponent<Canvas>() != null && !t.GetComponent<Canvas>().enabled) return false;

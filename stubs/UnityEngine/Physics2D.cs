@@ -122,11 +122,12 @@ namespace UnityEngine
                         PushOut(body, own, solid);
             }
             List<(Collider2D, Collider2D)> now = new List<(Collider2D, Collider2D)>();
+            Rigidbody2D[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    Rigidbody2D bodyA = bodies[i], bodyB = bodies[j];
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB || !(a.isTrigger || b.isTrigger) || Ignored(a, b) || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                 }

@@ -11,9 +11,7 @@ public class MenuTests : GameTest
     static bool Visible(string name)
     {
         GameObject go = Active(name);
-        for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
-            if (t.GetComponent<Canvas>() != null && !t.GetComponent<Canvas>().enabled) return false;
-        return go != null;
+        return go != null && Commands.Shown(go.transform);
     }
 
     [Fact]
