@@ -110,8 +110,9 @@ public static class MenuScene
         };
     }
 
-    /// <summary>Three worlds of 14 children: 0-1 decor, 2 the lock overlay, 3-12 the level buttons
-    /// Level1..Level10 with a lock child, 13 the boss-dead mark that plays the world's ending movie.</summary>
+    /// <summary>Three worlds of 14 children: 0-1 decor, 2 the lock overlay (off in World 1), 3-12 the
+    /// level buttons Level1..Level10 with a lock child, 13 the boss-dead mark that plays the world's
+    /// ending movie.</summary>
     static void BuildWorldSelector(MainMenu menu)
     {
         GameObject canvas = Canvas("WorldSelectorCanvas", false);
@@ -130,7 +131,7 @@ public static class MenuScene
             menu.worldParents[w] = world;
             Image(Ui("Background", world.transform, 0f, 0f, 1000f, 600f), "world" + (w + 1)).raycastTarget = false;
             Label("WorldName", world.transform, "World " + (w + 1), 0f, 260f);
-            Image(Ui("WorldLock", world.transform, 0f, 0f, 1000f, 600f), "world_lock");
+            Image(Ui("WorldLock", world.transform, 0f, 0f, 1000f, 600f), "world_lock").gameObject.SetActive(w > 0);
             for (int level = 1; level <= Constants.MenuSettings.LEVEL_COUNT_PER_WORLD; level++)
             {
                 Button button = MenuButton("Level" + level, world.transform, menu, "OnLoadLevel", null, -400f + ((level - 1) % 5) * 200f, level <= 5 ? 100f : -100f);

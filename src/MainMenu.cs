@@ -433,7 +433,6 @@ public class MainMenu : MonoBehaviour {
 
     public void OnStoryMode()
     {
-        shopMenu.CancellInAppPurchasingListeners();
         mainMenuCanvas.SetActive(false);
         worldSelectorCanvas.SetActive(true);
         // Opens the world that holds the last played level; for example level 23 with 10 levels
@@ -598,6 +597,7 @@ public class MainMenu : MonoBehaviour {
         GameObject levelBtn = EventSystem.current.currentSelectedGameObject;
         if (!levelBtn || !levelBtn.GetComponent<Image>().enabled)
             return;
+        shopMenu.CancellInAppPurchasingListeners();
 
         string lowerCaseName = levelBtn.name.ToLower();
         // Level buttons must be named "level" plus a number, read case-insensitively; int.Parse

@@ -484,7 +484,10 @@ public class ShopMenu : MonoBehaviour
     {
         LoadingIndicator(false);
         if (shouldDestroy)
+        {
+            CancellInAppPurchasingListeners();
             Destroy(gameObject);
+        }
         else
         {
             GetComponent<Canvas>().enabled = false;

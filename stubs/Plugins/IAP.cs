@@ -67,13 +67,16 @@ namespace Telrolin.Plugins.IAP
             OnProductPurchaseComplete?.Invoke(product, true);
         }
 
-        /// <summary>Delivers again what was paid, then reports the restore done.</summary>
+        /// <summary>On the next frame, delivers again what was paid, then reports the restore done.</summary>
         public void RestoreProducts()
         {
-            foreach (ProductInfo info in paid.ToList())
-                OnProductPurchaseComplete?.Invoke(new Product { definition = new ProductDefinition { id = info.Id } }, true);
-            Debug.Log("Store: restored " + paid.Count + " purchases");
-            OnProductRestoreComplete?.Invoke();
+            Engine.NextFrame(() =>
+            {
+                foreach (ProductInfo info in paid.ToList())
+                    OnProductPurchaseComplete?.Invoke(new Product { definition = new ProductDefinition { id = info.Id } }, true);
+                Debug.Log("Store: restored " + paid.Count + " purchases");
+                OnProductRestoreComplete?.Invoke();
+            });
         }
     }
 }

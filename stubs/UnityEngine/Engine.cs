@@ -228,6 +228,9 @@ namespace UnityEngine
             timers.Add(new Timer { time = Time.timeValue + delay, rate = rate, owner = owner, action = action, method = method });
         }
 
+        /// <summary>Runs an answer from outside the game, such as a store's, on the next frame.</summary>
+        public static void NextFrame(Action action) { Schedule(FrameTime, -1f, new Object(), action); }
+
         internal static void ScheduleMethod(MonoBehaviour mb, string method, float delay, float rate)
         {
             Schedule(delay, rate, mb, () =>

@@ -113,6 +113,7 @@ public class MenuTests : GameTest
         Assert.False(Visible("NextWorld"));
         Run("click PrevWorld", "click PrevWorld");
         Assert.True(Visible("World1") && Visible("BossMovie"));
+        Assert.Null(Active("WorldLock"));
         Run("click BackFromWorlds");
         Assert.True(Visible("MainMenuCanvas"));
     }
@@ -164,8 +165,23 @@ public class MenuTests : GameTest
         Assert.True(Visible("Play"));
         Assert.Null(Active(Constants.MenuSettings.SHOP_CANVAS_NAME));
 
-        Run("click Settings", "click Restore");
+        Run("click Settings", "click Restore", "wait 0.1");
         Assert.Equal(1, PlayerPrefs.GetInt(Constants.MenuSettings.RestoredKey));
+        Run("click Settings", "click RemoveAds");
+        Assert.EndsWith("remove_ads not paid\nActivity indicator hidden", Output.ToString().Trim());
+    }
+
+    [Fact]
+    public void StoreAnswersReachTheLiveShopAfterAPauseShopAndTheWorldSelector()
+    {
+        StartLevel(1);
+        Run("wait 0.5", "key Cancel", "click Shop", "wait 0.5", "click BackFromShop", "wait 1", "click Shop");
+        Assert.Equal("$0.99", Active("Shotgun").transform.Find("Price").GetComponent<Text>().text);
+        Run("click BackFromShop", "wait 1", "click Menu", "wait 1", "click RemoveAds");
+        Assert.EndsWith("remove_ads not paid\nActivity indicator hidden", Output.ToString().Trim());
+
+        Run("click Play", "click StoryMode", "click BackFromWorlds", "click Play", "click Shop", "click Shotgun", "wait 1", "click Akm");
+        Assert.EndsWith("weapon_akm not paid\nActivity indicator hidden", Output.ToString().Trim());
     }
 
     [Fact]
