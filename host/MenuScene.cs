@@ -91,10 +91,7 @@ public static class MenuScene
 
     static void BuildHeroSelect(MainMenu menu)
     {
-        // On the very first start InitMenu leaves the main menu closed: the hero select is shown
-        // with only its middle button, as ShowCharacterSelect(true) sets it.
-        bool firstStart = PlayerPrefs.GetInt(Constants.MenuSettings.FIRST_TIME_START_PREF, 0) == 0;
-        GameObject canvas = Canvas("HeroSelectCanvas", firstStart);
+        GameObject canvas = Canvas("HeroSelectCanvas", false);
         Transform t = canvas.transform;
         menu.selectCharCanvas = canvas;
         menu.charactersParent = Ui("Heroes", t, 0f, 50f, 300f, 300f).transform;
@@ -104,9 +101,9 @@ public static class MenuScene
         MenuButton("NextHero", t, menu, "OnNextChar", null, 300f, 50f);
         menu.selectBtns = new[]
         {
-            MenuButton("BackFromHeroes", t, menu, "OnBackFromCharSelect", null, -300f, -250f, !firstStart).gameObject,
-            MenuButton("StartGame", t, menu, "OnSelectStart", null, 0f, -250f, firstStart).gameObject,
-            MenuButton("SelectHero", t, menu, "OnSelectStart", null, 300f, -250f, !firstStart).gameObject,
+            MenuButton("BackFromHeroes", t, menu, "OnBackFromCharSelect", null, -300f, -250f).gameObject,
+            MenuButton("StartGame", t, menu, "OnSelectStart", null, 0f, -250f).gameObject,
+            MenuButton("SelectHero", t, menu, "OnSelectStart", null, 300f, -250f).gameObject,
         };
     }
 

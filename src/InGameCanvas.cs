@@ -259,7 +259,7 @@ public class InGameCanvas : MonoBehaviour {
 					if (Mathf.Abs(shootDirection.x) > 0.5f || Mathf.Abs(shootDirection.y) > 0.5f) {
 						if (Constants.InGameSettings.MobileVersion) {
 							ShootJoystick.GetComponent<Animator>().SetTrigger("no_fade");
-							RageButton.gameObject.GetComponent<Animator>().SetTrigger("fade_Start");
+							RageButton.gameObject.GetComponent<Animator>().SetTrigger("fade_start");
 						}
 						Invoke("TutorialAfterSomeTime", 2 * delay);
 						// The shoot hint clears after 1 s, well before the rage step text appears

@@ -447,6 +447,7 @@ public class MainCharacter : Character {
 			currentWeapon = null;
 			Destroy(weaponObject);
 		}
+		CurrentWeaponNumber = defaultWeapon;
 		ChangeWeaponObject(defaultWeapon);
 		if (isInRage) {
 			if (gotChainsaw) {
@@ -458,9 +459,8 @@ public class MainCharacter : Character {
 			if (gotChainsaw) {
 				ChangeHeadSprite(2);
 			} else if (defaultFace != 0) {
-				// The default face variants start 3 places after the base faces; face 1 maps to 4,
-				// the kill-streak index.
-				ChangeHeadSprite(defaultFace + 3);
+				// The saved default face already holds the head index that the shop mapped it to.
+				ChangeHeadSprite(defaultFace);
 			} else {
 				ChangeHeadSprite(defaultFace);
 			}

@@ -150,7 +150,7 @@ public class MainMenu : MonoBehaviour {
         {
             PlayerPrefs.SetInt(Constants.InGameSettings.BossDeadString + worldBitIndex++, 1);
         }
-        if (maxLevelNumber >= 29)
+        if (maxLevelNumber > 29)
         {
             PlayerPrefs.SetInt(Constants.InGameSettings.BossDeadString + worldBitIndex++, 1);
         }
@@ -245,10 +245,11 @@ public class MainMenu : MonoBehaviour {
         PlayerPrefs.SetInt(Constants.MenuSettings.INTRO_VIDEO_LOADED, 1);
         int firstTimeStart = PlayerPrefs.GetInt(Constants.MenuSettings.FIRST_TIME_START_PREF, 0);
         backgroundMusic.Play();
-        // The first ever start only records the flag and does not open the main menu canvas.
+        // The first ever start records the flag and opens the hero select instead of the main menu.
         if (firstTimeStart == 0)
         {
             PlayerPrefs.SetInt(Constants.MenuSettings.FIRST_TIME_START_PREF, 1);
+            ShowCharacterSelect(true);
         }
         else
         {

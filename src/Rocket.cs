@@ -59,7 +59,7 @@ public class Rocket : Bullet {
 			}
 
 			// Stops the blast collider from colliding again with the object the rocket hit.
-			Physics2D.IgnoreCollision(GetComponentInChildren<Collider2D>(), coll2D);
+			Physics2D.IgnoreCollision(this.transform.GetChild(0).GetComponent<Collider2D>(), coll2D);
 
 			//destroy the bullet
 			DestroyBullet();

@@ -81,9 +81,9 @@ public class Shoop : FlyingRage {
 			if (rotateRight) {
 				transform.Rotate(new Vector3(0f, 0f, -1f), Time.deltaTime * rotateSpeed);
 				rotateAngleTotalCounter += Time.deltaTime * rotateSpeed;
-				// Euler z wraps into [0, 360), so a right sweep ends at or below 315 after turning
-				// at least 45 degrees.
-				if (transform.rotation.eulerAngles.z <= 360f - rotateAngleTotalCounterConst && rotateAngleTotalCounter >= rotateAngleTotalCounterConst) {
+				// Euler z wraps into [0, 360), so a right sweep ends at or below 315, and not on the
+				// near side of 0, after turning at least 45 degrees.
+				if (transform.rotation.eulerAngles.z > 180f && transform.rotation.eulerAngles.z <= 360f - rotateAngleTotalCounterConst && rotateAngleTotalCounter >= rotateAngleTotalCounterConst) {
 					rotateRight = false;
 					rotateLeft = true;
 					rotateAngleTotalCounter = 0f;
@@ -92,9 +92,9 @@ public class Shoop : FlyingRage {
 			else if (rotateLeft) {
 				transform.Rotate(new Vector3(0f, 0f, 1f), Time.deltaTime * rotateSpeed);
 				rotateAngleTotalCounter += Time.deltaTime * rotateSpeed;
-				// A left sweep ends at or above 45 degrees after turning at least 45 degrees,
-				// which keeps the swing near straight down.
-				if (transform.rotation.eulerAngles.z >= rotateAngleTotalCounterConst && rotateAngleTotalCounter >= rotateAngleTotalCounterConst) {
+				// A left sweep ends at or above 45 degrees, and not on the near side of 360, after
+				// turning at least 45 degrees, which keeps the swing near straight down.
+				if (transform.rotation.eulerAngles.z < 180f && transform.rotation.eulerAngles.z >= rotateAngleTotalCounterConst && rotateAngleTotalCounter >= rotateAngleTotalCounterConst) {
 					rotateRight = true;
 					rotateLeft = false;
 					rotateAngleTotalCounter = 0f;

@@ -120,10 +120,11 @@ public class ShopMenu : MonoBehaviour
 
         LoadingIndicator(true);
 
-        // If the store is not initialized, the indicator stays on and the next tap returns early
-        // until something hides it.
+        // If the store is not initialized, no purchase starts and the indicator is hidden again.
         if (InAppsController.Instance.StoreIsInitialized)
             InAppsController.Instance.PurchaseProduct(products[0]);
+        else
+            LoadingIndicator(false);
     }
 
     /// <summary>
@@ -141,8 +142,8 @@ public class ShopMenu : MonoBehaviour
             // weapon and has no product.
             GameObject storeItem = WeaponStoreItemsList[i - productId + 1];
 
-            // The unlock key uses the product index i, not the list slot i - 1.
-            if (PlayerPrefs.GetInt(Constants.MenuSettings.WEAPON_UNLOCKED_IN_STORE + i) == 0 && storeItem.transform.childCount > 0)
+            // The unlock key uses the list slot, as OnPurchaseProduct writes it.
+            if (PlayerPrefs.GetInt(Constants.MenuSettings.WEAPON_UNLOCKED_IN_STORE + (i - productId + 1)) == 0 && storeItem.transform.childCount > 0)
             {
                 storeItem.transform.GetChild(0).gameObject.GetComponent<Text>().text = products[i].Price.ToString();
             }
@@ -434,6 +435,8 @@ public class ShopMenu : MonoBehaviour
 
         if (InAppsController.Instance.StoreIsInitialized)
             InAppsController.Instance.PurchaseProduct(products[1]);
+        else
+            LoadingIndicator(false);
     }
 
     /// <summary>

@@ -23,6 +23,7 @@ public class SpritesAnimator : MonoBehaviour
     /// </summary>
     void Animate(bool flag)
     {
+        CancelInvoke();
         currentIndex = 0;
         animating = flag;
 

@@ -200,6 +200,17 @@ public class ArsenalTests : GameTest
         Assert.True(laser.GetComponent<Rigidbody2D>().velocity.y < 0f);
         Run("wait 3");
         Assert.True(Hero.Health < 1e6f);
+
+        // After a swing to 45 degrees the next one goes on past straight down to 315.
+        bool left = false, rightAfterLeft = false;
+        for (int i = 0; i < 100 && !rightAfterLeft; i++)
+        {
+            Run("wait 0.5");
+            float z = shoop.transform.rotation.eulerAngles.z;
+            left |= z > 40f && z < 180f;
+            rightAfterLeft |= left && z > 180f && z < 320f;
+        }
+        Assert.True(rightAfterLeft);
     }
 
     [Fact]

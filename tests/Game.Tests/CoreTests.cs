@@ -86,5 +86,13 @@ public class CoreTests : GameTest
         Assert.Equal("a", image.sprite.name);
         Engine.RunSeconds(0.7f);
         Assert.Equal("b", image.sprite.name);
+
+        // Enabled again mid-loop, it starts over at one frame a tick.
+        go.SetActive(false);
+        go.SetActive(true);
+        Engine.RunSeconds(0.15f);
+        Assert.Equal("a", image.sprite.name);
+        Engine.RunSeconds(0.1f);
+        Assert.Equal("b", image.sprite.name);
     }
 }
