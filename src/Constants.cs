@@ -114,8 +114,8 @@ public static class Constants
     public static class WebServiceParameters
     {
         public const string URL_STRING = "http://127.0.0.1:8080/stats";
-        public const string AUTORIZATION_KEY = "Authorization";
-        public const string AUTODIZATION_VALUE = "AUTHORIZATION_VALUE_PLACEHOLDER";
+        public const string AUTHORIZATION_KEY = "Authorization";
+        public const string AUTHORIZATION_VALUE = "AUTHORIZATION_VALUE_PLACEHOLDER";
         public const string DEVICE_ID_KEY = "device_id";
         public const string HERO_NAME_KEY = "hero_name";
         public const string LOCATION_KEY = "location";

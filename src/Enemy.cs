@@ -29,7 +29,7 @@ public class Enemy : Character {
 	protected bool LaserBurned;
 	protected bool FlameBurned;
 	protected bool Chainsawed;
-	protected bool Expoloded;
+	protected bool Exploded;
 
 	protected override void Init() {
 		startScale = transform.localScale;

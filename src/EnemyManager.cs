@@ -22,7 +22,7 @@ public class EnemyManager : BaseManager
     private int maxEnemyRandomIndex;
 
     private bool minimizeNextEnemy;  // switch this flag on Zzzpop power up bonus
-    private bool minimizeAllEnemizeFlag;
+    private bool minimizeAllEnemiesFlag;
 
     private List<Enemy> enemiesList;
 
@@ -137,9 +137,9 @@ public class EnemyManager : BaseManager
             TotalEnemyCount = 20;
         }
 
-        int enemyResidueNumber = !Constants.InGameSettings.IsArenaModeEnabled ? EnemiesRandomerArray.Length : maxEnemyRandomIndex;
+        int enemyChoiceCount = !Constants.InGameSettings.IsArenaModeEnabled ? EnemiesRandomerArray.Length : maxEnemyRandomIndex;
 
-        int characterIndexToGenerate = !Constants.InGameSettings.IsArenaModeEnabled ? EnemiesRandomerArray[Random.Range(0,enemyResidueNumber)] : Random.Range(0, maxEnemyRandomIndex);
+        int characterIndexToGenerate = !Constants.InGameSettings.IsArenaModeEnabled ? EnemiesRandomerArray[Random.Range(0,enemyChoiceCount)] : Random.Range(0, maxEnemyRandomIndex);
 
 		float spawnPointX = Random.Range (0, 2) == 0 ? -Constants.InGameSettings.BULLET_OUT_OF_BOUND_DELTA : Constants.InGameSettings.BULLET_OUT_OF_BOUND_DELTA;
 

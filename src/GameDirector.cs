@@ -349,7 +349,7 @@ public class GameDirector : MonoBehaviour
 
         Dictionary<string, string> headers = form.headers;
         byte[] rawData = form.data;
-        headers[Constants.WebServiceParameters.AUTORIZATION_KEY] = Constants.WebServiceParameters.AUTODIZATION_VALUE;
+        headers[Constants.WebServiceParameters.AUTHORIZATION_KEY] = Constants.WebServiceParameters.AUTHORIZATION_VALUE;
         WWW www = new WWW(url, rawData, headers);
 
         yield return www;

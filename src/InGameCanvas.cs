@@ -32,7 +32,7 @@ public class InGameCanvas : MonoBehaviour {
 	public Button RageButton;
 	public GameObject PauseButton;
 	
-	protected GameDirector gameDeirector;
+	protected GameDirector gameDirector;
 	
 	private Color rageBarColorOff = new Color(0.6509804f, 0.6509804f, 0.6509804f);
 	private Color rageBarColorOn;
@@ -348,7 +348,7 @@ public class InGameCanvas : MonoBehaviour {
 	/// RAGE_BAR_MAXIMIZE_DELAY.
 	/// </summary>
 	private void MinimizeRageBar() {
-		if (rageIsDown||gameDeirector.GamePaused)
+		if (rageIsDown||gameDirector.GamePaused)
 			return;
 		
 		// The step is used both as the amount per tick and as the tick interval. With a step of
@@ -360,7 +360,7 @@ public class InGameCanvas : MonoBehaviour {
 				CancelInvoke("MinimizeRageBar");
 			
 			rageIsEnabled = false;
-			gameDeirector.OnActivateRage(rageIsEnabled);
+			gameDirector.OnActivateRage(rageIsEnabled);
 			Camera.main.GetComponent<CameraShake>().EnableRageCameraShake(false);
 			rageIsDown = true;
 			InvokeRepeating("FillUpRageBar", Constants.InGameSettings.RAGE_BAR_MAXIMIZE_DELAY, Constants.InGameSettings.RAGE_BAR_MINIMIZE_STEP);
@@ -372,7 +372,7 @@ public class InGameCanvas : MonoBehaviour {
 	/// it stays clickable only if rage is off.
 	/// </summary>
 	private void FillUpRageBar() {
-		if (gameDeirector.GamePaused)
+		if (gameDirector.GamePaused)
 			return;
 		RageButton.GetComponent<Image>().color = new Color(RageButton.GetComponent<Image>().color.r, RageButton.GetComponent<Image>().color.g, RageButton.GetComponent<Image>().color.b, 1.0f);
 		RageButton.enabled = !rageIsEnabled;
@@ -388,12 +388,12 @@ public class InGameCanvas : MonoBehaviour {
 	}
 	
 	private void GameProgressBarProgress() {
-		if (gameDeirector.GamePaused)
+		if (gameDirector.GamePaused)
 			return;
 		
 		// Progress is the enemy counter from the enemy manager divided by the level's total enemy
 		// count. Once it reaches 1, polling stops and the bar hides.
-		GameProgressBarImage.fillAmount = gameDeirector.enemyManager.GetTotalEnemiesCounter() / gameDeirector.enemyManager.TotalEnemyCount;
+		GameProgressBarImage.fillAmount = gameDirector.enemyManager.GetTotalEnemiesCounter() / gameDirector.enemyManager.TotalEnemyCount;
 		
 		if (GameProgressBarImage.fillAmount >= 1.0f) {
 			if (IsInvoking("GameProgressBarProgress"))
@@ -404,7 +404,7 @@ public class InGameCanvas : MonoBehaviour {
 	}
 	
 	private void WeaponMeterProgress() {
-		if (gameDeirector.GamePaused)
+		if (gameDirector.GamePaused)
 			return;
 		
 		WeaponBarProgressImage.fillAmount -= Constants.InGameSettings.WEAPON_BAR_MINIMIZE_STEP;
@@ -414,7 +414,7 @@ public class InGameCanvas : MonoBehaviour {
 		if (WeaponBarProgressImage.fillAmount <= 0.3f) {
 			if (IsInvoking("WeaponMeterProgress"))
 				CancelInvoke("WeaponMeterProgress");
-			gameDeirector.SetDefaultWeaponToCharacter();
+			gameDirector.SetDefaultWeaponToCharacter();
 			WeaponBarProgressImage.transform.parent.gameObject.SetActive(false);
 		}
 	}
@@ -491,7 +491,7 @@ public class InGameCanvas : MonoBehaviour {
 	}
 	
 	protected virtual void ProcessCanvasInAction() {
-		gameDeirector = GameObject.Find("GameDirector").GetComponent<GameDirector>();
+		gameDirector = GameObject.Find("GameDirector").GetComponent<GameDirector>();
 	}
 	
 	public virtual void ProcessCharacterHealth(float health) {
@@ -541,7 +541,7 @@ public class InGameCanvas : MonoBehaviour {
 				TutorialTextObject.GetComponent<Text>().text = string.Empty;
 				RageButton.gameObject.GetComponent<Animator>().enabled = false;
 				rageIsEnabled = true;
-				this.gameDeirector.OnActivateRage(this.rageIsEnabled);
+				this.gameDirector.OnActivateRage(this.rageIsEnabled);
 				Camera.main.GetComponent<CameraShake>().EnableRageCameraShake(true);
 				// The button drops to half alpha and is disabled for as long as rage lasts.
 				RageButton.GetComponent<Image>().color = new Color(RageButton.GetComponent<Image>().color.r, RageButton.GetComponent<Image>().color.g, RageButton.GetComponent<Image>().color.b, 0.5f);
@@ -557,7 +557,7 @@ public class InGameCanvas : MonoBehaviour {
 		}
 		// Button 1 pauses the game and plays the click sound.
 		if (buttonIdNumber == 1) {	
-			gameDeirector.PauseGame(true);
+			gameDirector.PauseGame(true);
 			ButtonClickSound();
 		}
 	}

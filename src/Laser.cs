@@ -6,8 +6,8 @@ using UnityEngine;
 public class Laser : Weapon {
 	public Vector3[] linePositions;
 
-	private float triggerScaleScaleX;
-	private float triggerScalePosX;
+	private float triggerScaleX;
+	private float triggerPosX;
 
 	// Use this for initialization
 	void Start () {
@@ -70,8 +70,8 @@ public class Laser : Weapon {
 		{
 			// Stores the trigger's scale and x position before shrinking so Minimize(false) can
 			// restore them; only x is changed, and y and z are kept.
-			triggerScaleScaleX = base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.x;
-			triggerScalePosX = base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition.x;
+			triggerScaleX = base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.x;
+			triggerPosX = base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition.x;
 			base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale = new Vector3(70, base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.y, base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.z);
 			// X position 35 is half of width 70, so a beam that starts at the origin keeps its
 			// near end at the weapon.
@@ -79,8 +79,8 @@ public class Laser : Weapon {
 		}
 		else
 		{
-			base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale = new Vector3(triggerScaleScaleX, base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.y, base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.z);
-			base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition = new Vector3(triggerScalePosX, base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition.y, base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition.z);
+			base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale = new Vector3(triggerScaleX, base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.y, base.GetComponentInChildren<Collider2D>().gameObject.transform.localScale.z);
+			base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition = new Vector3(triggerPosX, base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition.y, base.GetComponentInChildren<Collider2D>().gameObject.transform.localPosition.z);
 		}
 	}
 

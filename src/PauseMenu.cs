@@ -23,14 +23,14 @@ public class PauseMenu : InGameCanvas {
     public void ResumeGame()
     {
         
-        gameDeirector.PauseGame(false);
+        gameDirector.PauseGame(false);
         // A weapon bought in the shop during the pause only takes effect here, when the game
         // resumes.
         if (Constants.InGameSettings.WeaponChangedInShop)
         {            
-            inGameCanvas = gameDeirector.InGameHudCanvasPrefab.GetComponent<InGameCanvas>();
+            inGameCanvas = gameDirector.InGameHudCanvasPrefab.GetComponent<InGameCanvas>();
             inGameCanvas.DisableWeaponBonus();
-            gameDeirector.ChangeDefaultWeaponAfterPauseShop();
+            gameDirector.ChangeDefaultWeaponAfterPauseShop();
         }
 
         // The banner is only shown again when ads are still active.
@@ -44,9 +44,9 @@ public class PauseMenu : InGameCanvas {
     {        
         GlobalStats.KillstreakCounter = 0;        
         GlobalStats.LevelKillsCounter = 0;
-        gameDeirector.InGameHudCanvasPrefab.SetActive(false);        
+        gameDirector.InGameHudCanvasPrefab.SetActive(false);        
         // Unpauses before loading the scene, so the new scene does not start paused.
-        gameDeirector.PauseGame(false);
+        gameDirector.PauseGame(false);
         ShowLoading();
         // Reloads the current scene after the kill counters are reset to zero.
         Application.LoadLevel(Application.loadedLevel);
@@ -56,8 +56,8 @@ public class PauseMenu : InGameCanvas {
     {
         GlobalStats.KillstreakCounter = 0;         
         GlobalStats.LevelKillsCounter = 0;
-        gameDeirector.InGameHudCanvasPrefab.SetActive(false);        
-        gameDeirector.PauseGame(false);
+        gameDirector.InGameHudCanvasPrefab.SetActive(false);        
+        gameDirector.PauseGame(false);
         ShowLoading();
         Application.LoadLevel("MenuScene");
         if(PlayerPrefs.GetInt(Constants.MenuSettings.AdsRemovedStr, 0) == 0)

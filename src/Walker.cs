@@ -131,7 +131,7 @@ public class Walker : Enemy {
 			LaserBurned = coll2D.gameObject.tag == Constants.ObjectTags.LASER_TAG ? true : false;
 			FlameBurned = coll2D.gameObject.tag == Constants.ObjectTags.FLAME_TAG ? true : false;
 			Chainsawed = coll2D.gameObject.tag == Constants.ObjectTags.CHAINSAW_TAG ? true : false;
-			Expoloded = coll2D.gameObject.tag == Constants.ObjectTags.ROCKET_TAG || coll2D.gameObject.tag == Constants.ObjectTags.ROCKET_BLAST_TAG ? true : false;
+			Exploded = coll2D.gameObject.tag == Constants.ObjectTags.ROCKET_TAG || coll2D.gameObject.tag == Constants.ObjectTags.ROCKET_BLAST_TAG ? true : false;
 			
 			// Bullets fired during rage get the rage damage, which overwrites the bullet's Damage
 			// value.
