@@ -90,13 +90,13 @@ public class BonusObject : MonoBehaviour
             Bullet bulletObject = coll2D.gameObject.GetComponent<Bullet>();
             // The current frame index is passed as the weapon number, so which weapon is granted
             // depends on the frame showing at the moment of the hit.
-            bulletObject.ShooterWeapon.characterObject.GetComponent<MainCharacter>().GotNewWeapon((int)currentBonusFrameCounter);
+            bulletObject.ShooterWeapon.characterObject.GetComponent<MainCharacter>().GotNewWeapon(currentBonusFrameCounter);
 			DestroyBonus();
         }
 
         if (coll2D.tag == Constants.ObjectTags.CHARACTER_TAG)
         {
-            coll2D.GetComponent<MainCharacter>().GotNewWeapon((int)currentBonusFrameCounter);
+            coll2D.GetComponent<MainCharacter>().GotNewWeapon(currentBonusFrameCounter);
 			DestroyBonus();
         }
     }

@@ -36,9 +36,7 @@ public class EnemyManager : BaseManager
 	/// </summary>
 	public override void Update ()
 	{
-        bool isEnemies = Constants.InGameSettings.TUTORIAL_ENEMIES_RUN;
-
-        if (!isEnemies)
+        if (!Constants.InGameSettings.TUTORIAL_ENEMIES_RUN)
             return;
         if (!gameDirector.GamePaused)
         {

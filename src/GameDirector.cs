@@ -122,7 +122,7 @@ public class GameDirector : MonoBehaviour
 	void Update () 
 	{
         if (characterManager.CurrentCharacter && inGameCanvas)
-        inGameCanvas.ProcessCharacterHealth((float)characterManager.CurrentCharacter.Health / (float)initialCharacterHealth);
+        inGameCanvas.ProcessCharacterHealth(characterManager.CurrentCharacter.Health / initialCharacterHealth);
 
 		if (gamePaused)
             return;

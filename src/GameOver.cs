@@ -139,7 +139,6 @@ public class GameOver : InGameCanvas
             return;
         }
         string path = "Capture.png";
-        string destination = Path.Combine(Application.persistentDataPath, path);
         // The screenshot path is relative, and Unity saves it under persistentDataPath.
         Application.CaptureScreenshot(path);
         timeSinceCallNative = Time.realtimeSinceStartup;

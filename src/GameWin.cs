@@ -60,7 +60,6 @@ public class GameWin : InGameCanvas {
         int canvasToShowIndex = DeviceOptions.IsIphone4() ? transform.childCount - 2 : DeviceOptions.IsIpad() ? transform.childCount - 1 : 0;
         transform.GetChild(canvasToShowIndex).gameObject.SetActive(true);
 
-        int selectedCharacter = PlayerPrefs.GetInt(Constants.MenuSettings.SELECTED_CHARACTER_PREF, 0);        
         this.bcAudioSource = GameObject.Find("BackgroundMusic").GetComponent<AudioSource>();
         this.musicFadeOut = true;
 
@@ -211,7 +210,6 @@ public class GameWin : InGameCanvas {
             return;
         }
         string path = "Capture.png";
-        string destination = System.IO.Path.Combine(Application.persistentDataPath, path);
         Application.CaptureScreenshot(path);
         timeSinceCallNative = Time.realtimeSinceStartup;
         callNativeShare = true;

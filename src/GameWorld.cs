@@ -58,7 +58,7 @@ public class GameWorld : MonoBehaviour
         this.worldBounders = GameObject.Find("WorldBounders");
 
         // Setting correct boss escape door position
-        if ((bool)(this.BossEscapeDoor))
+        if (this.BossEscapeDoor)
         {
             // The iPad check wins over the iPhone 4 check. The door moves 2.22 units left on iPad
             // and 1.38 on iPhone 4, and stays put elsewhere.

@@ -107,8 +107,7 @@ public class InGameCanvas : MonoBehaviour {
 				// When ads are removed no banner space is kept free, so the controls drop by one
 				// banner height. Otherwise only iPad raises them by one banner height and other
 				// devices leave them in place.
-				int isAdRemoved = PlayerPrefs.GetInt(Constants.MenuSettings.AdsRemovedStr, 0) == 1 ? 1 : 0;
-				if (isAdRemoved == 1) {
+				if (PlayerPrefs.GetInt(Constants.MenuSettings.AdsRemovedStr, 0) == 1) {
 					MoveJoystick.GetComponent<RectTransform>().anchoredPosition = new Vector2(MoveJoystick.GetComponent<RectTransform>().anchoredPosition.x, MoveJoystick.GetComponent<RectTransform>().anchoredPosition.y - (DeviceOptions.IsIpad() ? Constants.InGameSettings.BannerAdHeights[1] : Constants.InGameSettings.BannerAdHeights[0]));
 					ShootJoystick.GetComponent<RectTransform>().anchoredPosition = new Vector2(ShootJoystick.GetComponent<RectTransform>().anchoredPosition.x, ShootJoystick.GetComponent<RectTransform>().anchoredPosition.y - (DeviceOptions.IsIpad() ? Constants.InGameSettings.BannerAdHeights[1] : Constants.InGameSettings.BannerAdHeights[0]));
 					RageButton.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(RageButton.gameObject.GetComponent<RectTransform>().anchoredPosition.x, RageButton.gameObject.GetComponent<RectTransform>().anchoredPosition.y - (DeviceOptions.IsIpad() ? Constants.InGameSettings.BannerAdHeights[1] : Constants.InGameSettings.BannerAdHeights[0]));
@@ -320,8 +319,6 @@ public class InGameCanvas : MonoBehaviour {
 	}
 	
 	void RescaleHud(float scaleConst, float repositionDelta) {
-		float deltaY = repositionDelta;
-		
 		if (LifeBarObject) {
 			LifeBarObject.transform.localScale = new Vector3(scaleConst, scaleConst, scaleConst);
 			WeaponMeterObject.transform.localScale = new Vector3(scaleConst, scaleConst, scaleConst);

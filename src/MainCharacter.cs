@@ -314,11 +314,10 @@ public class MainCharacter : Character {
 			}
 		}
 		
-		float temp_timeScale = Time.timeScale;
 		// Input adds to the velocity each call, scaled by timeScale so slow motion slows the
 		// acceleration.
 		GetComponent<Rigidbody2D>().velocity = GetComponent<Rigidbody2D>().velocity 
-			+ new Vector2(directionVector.x * temp_timeScale, 0);
+			+ new Vector2(directionVector.x * Time.timeScale, 0);
 			
 		if (Mathf.Abs(GetComponent<Rigidbody2D>().velocity.x) > MaxMoveSpeed) {
 			GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x > 0 ? MaxMoveSpeed : -MaxMoveSpeed, GetComponent<Rigidbody2D>().velocity.y);

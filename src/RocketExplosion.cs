@@ -20,14 +20,12 @@ public class RocketExplosion : MonoBehaviour
         // The object is destroyed after one second, which can cut off an explosion sound that runs
         // longer than that.
         Invoke("DestroyParticleInTime", particleDestroyTime);
-        var variableAudioSource = GetComponent<AudioSource>();
-        float audioSourceVol;
-        audioSourceVol = PlayerPrefs.GetFloat(Constants.MenuSettings.SFX_VOLUME_PREF, 0.5f);
-        variableAudioSource.volume = audioSourceVol;
+        AudioSource explosionSound = GetComponent<AudioSource>();
+        explosionSound.volume = PlayerPrefs.GetFloat(Constants.MenuSettings.SFX_VOLUME_PREF, 0.5f);
         // A sound that is already playing is not restarted when Explode is called again.
-        if (variableAudioSource && !variableAudioSource.isPlaying)
+        if (explosionSound && !explosionSound.isPlaying)
         {
-            variableAudioSource.Play();
+            explosionSound.Play();
         }
     }
 

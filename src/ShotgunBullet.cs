@@ -28,7 +28,7 @@ public class ShotgunBullet : Bullet
     {
         // The effect plays only when this object or one of its children holds a BloodParticle;
         // otherwise the hit passes without any effect.
-        if ((bool)this.GetComponentInChildren<BloodParticle>())
+        if (this.GetComponentInChildren<BloodParticle>())
         {
             this.GetComponentInChildren<BloodParticle>().Bleed();
         }

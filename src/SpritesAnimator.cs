@@ -29,7 +29,7 @@ public class SpritesAnimator : MonoBehaviour
 
         if (flag)
         {
-            float _interval = 1f / (float)targetFps;
+            float _interval = 1f / targetFps;
             if (imagesToAnimate.Length > 0)
                 InvokeRepeating("UpdateFrame", _interval, _interval);
         }
@@ -63,7 +63,7 @@ public class SpritesAnimator : MonoBehaviour
 
                     // The first frame is shown one tick after the last frame, then it holds until
                     // RestartLoop resumes.
-                    Invoke("AssignFirstFrame", 1f / (float)targetFps);
+                    Invoke("AssignFirstFrame", 1f / targetFps);
                     Invoke("RestartLoop", loopDelay);
                 }
             }
@@ -78,7 +78,7 @@ public class SpritesAnimator : MonoBehaviour
 
     void RestartLoop()
     {
-        float _interval = 1f / (float)targetFps;
+        float _interval = 1f / targetFps;
         InvokeRepeating("UpdateFrame", _interval, _interval);
     }
 

@@ -38,10 +38,7 @@ public class WorldObjectGenerator : MonoBehaviour
         {
             GameObject randomWorldObject = randomObjectsArray[UnityEngine.Random.Range(0, randomObjectsArray.Length)];
             // The copy spawns at the prefab's own saved position, not near the camera.
-            GameObject instantiatedObject = Instantiate(randomWorldObject,
-                    new Vector3(randomWorldObject.transform.position.x,
-                        randomWorldObject.transform.position.y,
-                        randomWorldObject.transform.position.z), Quaternion.identity) as GameObject;
+            Instantiate(randomWorldObject, randomWorldObject.transform.position, Quaternion.identity);
 
             // The next object comes 10 to 15 seconds later.
             float randomTime = UnityEngine.Random.Range(randomTimeToGenerateObjects.x, randomTimeToGenerateObjects.y);
