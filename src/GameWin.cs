@@ -47,7 +47,7 @@ public class GameWin : InGameCanvas {
     {
         AdsController.Instance.HideBannerAd();
         // Every tenth scene, counted by build index, plays a world-ending video first.
-        if (Application.loadedLevel % 10 == 0)
+        if (Application.loadedLevel % Constants.MenuSettings.LEVEL_COUNT_PER_WORLD == 0)
         {
             string videoLevelName = "world_" + Application.loadedLevel + "_ending.mp4";                       
             PlayVideo(videoLevelName);
@@ -133,7 +133,7 @@ public class GameWin : InGameCanvas {
         GameServiceController.Instance.SubmitScore(GlobalStats.LevelKillsCounter, Constants.InGameSettings.LEADERBOARD_ID_STORY);
 
         // At every thirtieth scene, the next-level button is hidden.
-        if (Application.loadedLevel % 30 == 0)
+        if (Application.loadedLevel % Constants.InGameSettings.TOTAL_LEVEL_COUNT == 0)
         {
             LoadNextLevelButton.SetActive(false);
         }
@@ -160,7 +160,7 @@ public class GameWin : InGameCanvas {
         int level = Application.loadedLevel;
         // Any level that is a multiple of ten, twenty included, advances here, so the %20 branch
         // never runs.
-        if (level % 10 == 0)
+        if (level % Constants.MenuSettings.LEVEL_COUNT_PER_WORLD == 0)
         {
             changeLevel = true;
             level += 1;

@@ -355,16 +355,16 @@ public class MainCharacter : Character {
 	
 	public void GotBonus(int index) {
 		switch(index) {
-		case 6:
+		case (int)BonusObject.BonusType.HealthBonus:
 			Health += Constants.InGameSettings.BONUS_HEALTH_VALUE;
 			// Healing is capped at the starting health.
 			Health = Health > startHealth ? startHealth : Health;
 			GlobalStats.HealsUsedCounter++;
 			break;
-		case 7:
+		case (int)BonusObject.BonusType.MinimizeEnemiesBonus:
 			enemyManagerInstance.MinimizeEnemies();
 			break;
-		case 8:
+		case (int)BonusObject.BonusType.MinimizeCharacterBonus:
 			Minimized = true;
 			transform.localScale = new Vector3(Constants.InGameSettings.CHARACTER_MINIMIZE_SCALE_CONST, Constants.InGameSettings.CHARACTER_MINIMIZE_SCALE_CONST, 1f);
 			// Minimize lasts CHARACTER_MINIMIZE_TOTAL_TIME seconds; getting it again inside that
