@@ -1,7 +1,6 @@
 using UnityEngine;
 using Telrolin.Plugins.Ads;
 using UnityEngine.UI;
-using System.IO;
 using NativeShare = Telrolin.Plugins.NativeShare.NativeShare;
 using Telrolin.Plugins.GameServices;
 

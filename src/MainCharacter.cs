@@ -457,10 +457,8 @@ public class MainCharacter : Character {
 		} else {
 			if (gotChainsaw) {
 				ChangeHeadSprite(2);
-			} else if (defaultFace != 0) {
-				// The saved default face already holds the head index that the shop mapped it to.
-				ChangeHeadSprite(defaultFace);
 			} else {
+				// The saved default face already holds the head index that the shop mapped it to.
 				ChangeHeadSprite(defaultFace);
 			}
 		}
